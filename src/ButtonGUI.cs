@@ -165,6 +165,7 @@ void OnPress(bool isDown)
 		GameManager.getPtr().setMode(_iAm);
 		Application.LoadLevel((int)_sceneToChange);
 		break;
+		case Buttons.eGoToScene:
 		case Buttons.eBack: Application.LoadLevel((int)_sceneToChange);break;
 		case Buttons.eSettings: Application.LoadLevel((int)GameManager.Scenes.eSettings);break;
 		case Buttons.eWorld: GameManager.getPtr().setSelectedWorld(System.Convert.ToInt32(gameObject.name.Substring(7,2))); Application.LoadLevel((int)_sceneToChange);break;
