@@ -92,6 +92,7 @@ private static GameManager _instance;
 	public void changeVibration()
 	{
 		setVibration(!_vibration);
+		saveData();
 	}
 	
 	public void setVolume(bool volume)
@@ -116,6 +117,7 @@ private static GameManager _instance;
 	public void changeVolume()
 	{
 		setVolume(!_volume);
+		saveData();
 	}
 	
 	public bool getAccelerometerMode()
@@ -241,7 +243,8 @@ private static GameManager _instance;
 	
 	/// <summary>
 	/// The world counter goes up only when every level of the selected world has a nonzero
-	/// championship time. Quick game results never unlock worlds.
+	/// championship time and that world is the newest one unlocked, up to _numWorlds. Quick game
+	/// results never unlock worlds.
 	/// </summary>
 	private void checkWorldUnlocked()
 	{
@@ -253,10 +256,8 @@ private static GameManager _instance;
 				hasUnlocked = false;	
 			}
 		}
-		if(hasUnlocked)
+		if(hasUnlocked && _worldSelected == _worldUnlocked && _worldUnlocked < _numWorlds)
 		{
-			// The counter can rise again each time a level in a fully completed world is finished,
-			// so it is not capped at _numWorlds.
 			_worldUnlocked ++;
 		}
 	}
@@ -270,7 +271,7 @@ private static GameManager _instance;
 		_worldUnlocked = PlayerPrefs.GetInt("_worldUnlocked");
 		_bikesUnlocked = PlayerPrefs.GetInt("_bikesUnlocked");
 		_levelUnlocked = PlayerPrefs.GetInt("_levelUnlocked");
-		_volume = (PlayerPrefs.GetInt("_volume")== 0) ? false : true;
+		setVolume((PlayerPrefs.GetInt("_volume")== 0) ? false : true);
 		_vibration = (PlayerPrefs.GetInt("_vibration")== 0) ? false : true;
 		
 		// The arrays are sized count+1 because levels are indexed from 1. With 5 worlds and 4
@@ -310,15 +311,14 @@ private static GameManager _instance;
 	}
 	
 	/// <summary>
-	/// The arrays must already be allocated, because loadData has to run first. The volume flag is
-	/// set without calling setVolume, so AudioListener is not updated here.
+	/// The arrays must already be allocated, because loadData has to run first.
 	/// </summary>
 	public void resetSaveData()
 	{
 		_worldUnlocked = 1;
 		_bikesUnlocked = 1;
 		_levelUnlocked = 1;
-		_volume = true;
+		setVolume(true);
 		_vibration = true;
 		for ( int j = 1; j<=_levelsPerWorld*_numWorlds; j++)
 		{
