@@ -18,10 +18,11 @@ public class showintersticial : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows an interstitial on every enable, regardless of the start flag.
+	/// Shows an interstitial on every enable but the first, which Start and the start flag decide.
 	/// </summary>
 	void OnEnable ()
 	{
-		Singletone<AdManager>.instance.mostrar_interstitial ();
+		if(count++ > 0)
+			Singletone<AdManager>.instance.mostrar_interstitial ();
 	}
 }

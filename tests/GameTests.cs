@@ -192,7 +192,7 @@ public class GameTests : IDisposable {
 	public void J13_InterstitialObjectAsksWhenEnabledAndAtStartWhenSet()
 	{
 		play("wait 2.1");
-		Assert.Equal(3, Regex.Matches(output("press Play"), "AdManager: an interstitial was asked for").Count);
+		Assert.Equal(2, Regex.Matches(output("press Play"), "AdManager: an interstitial was asked for").Count);
 		play("press Championship|press World__01|press Level__01");
 		Assert.Single(Regex.Matches(output("wait 1|enter CheckPoint03"), "AdManager: an interstitial was asked for"));
 	}
