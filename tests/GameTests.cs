@@ -43,14 +43,14 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J1_SplashLoadsTheLoadingSceneWhenItsTimeRunsOut()
+	public void SplashLoadsTheLoadingSceneWhenItsTimeRunsOut()
 	{
 		Assert.StartsWith("[Splash]", play("wait 1.9"));
 		Assert.StartsWith("[0.LoadingAssests]", play("wait 0.2"));
 	}
 
 	[Fact]
-	public void J2_FirstRunDefaultsAndSavedProgressComeBackAfterRestart()
+	public void FirstRunDefaultsAndSavedProgressComeBackAfterRestart()
 	{
 		Assert.Contains("World__01\nWorld__02 (collider off)", play(_menu + "|press Championship"));
 		string settings = play("press World__01|press Level__01|wait 1|enter CheckPoint03|press MainMenu|press Settings");
@@ -65,7 +65,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J2_AllLevelsUnlocksEveryWorldAndDeleteSaveDataWipesTheSave()
+	public void AllLevelsUnlocksEveryWorldAndDeleteSaveDataWipesTheSave()
 	{
 		play(_race + "|wait 1|enter CheckPoint03");
 		Host.start(allLevels: true);
@@ -75,7 +75,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J3_MainMenuButtonsSetTheModeAndOpenTheirScenes()
+	public void MainMenuButtonsSetTheModeAndOpenTheirScenes()
 	{
 		Assert.StartsWith("[1.MainMenu]", play(_menu));
 		Assert.Contains("GameMode \"Arcade Mode\"", play("press QuickGame"));
@@ -85,7 +85,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J4_LockedWorldsKeepTheirPadlockAndCannotBePressed()
+	public void LockedWorldsKeepTheirPadlockAndCannotBePressed()
 	{
 		Assert.Contains("World__01\nWorld__02 (collider off)\n  candado\n", play(_menu + "|press Championship"));
 		Assert.Equal("World__02 can't be pressed", play("press World__02"));
@@ -93,7 +93,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J5_LevelSelectShowsCompletionForTheModeAndOpensTheLevelsScene()
+	public void LevelSelectShowsCompletionForTheModeAndOpensTheLevelsScene()
 	{
 		play(_menu + "|press QuickGame|press World__01|press Level__02|wait 1|enter CheckPoint03|press MainMenu");
 		string levels = play("press QuickGame|press World__01");
@@ -104,7 +104,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J6_SettingsToggleSoundVibrationAndControl()
+	public void SettingsToggleSoundVibrationAndControl()
 	{
 		string settings = play(_menu + "|press Settings|press Volume|press Vibration|press Accelerometer");
 		Assert.StartsWith("[4.Settings] timeScale 1, listener volume 0", settings);
@@ -116,13 +116,13 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J7_HudCountsTimeAndScoreWithTheOtherPanelsHidden()
+	public void HudCountsTimeAndScoreWithTheOtherPanelsHidden()
 	{
 		Assert.Contains("PanelHUD\n  Time \"Time: 01: 12\"\n  Score \"SCORE: 0\"\n  Pause\nPanelButton\nAndroidBackButton\n", play(_race + "|wait 72"));
 	}
 
 	[Fact]
-	public void J8_PauseResumeAndTheBackKey()
+	public void PauseResumeAndTheBackKey()
 	{
 		string paused = play(_race + "|press Pause");
 		Assert.StartsWith("[Race world 1 level 1] timeScale 0", paused);
@@ -140,7 +140,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J9_LastCheckpointSavesTheResultForTheModeAndShowsVictory()
+	public void LastCheckpointSavesTheResultForTheModeAndShowsVictory()
 	{
 		string won = play(_race + "|wait 3|enter CheckPoint02|enter CheckPoint03");
 		Assert.StartsWith("[Race world 1 level 1] timeScale 0", won);
@@ -151,7 +151,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J10_ContinueAfterAFallRespawnsAtTheLastCheckpointWithItsTimeAndScore()
+	public void ContinueAfterAFallRespawnsAtTheLastCheckpointWithItsTimeAndScore()
 	{
 		Assert.Contains("Bike at (100, 0, 0)", play(_race));
 		LevelManager.getPtr().setCurrentScore(40);
@@ -169,7 +169,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J11_RetryMainMenuAndNextLevel()
+	public void RetryMainMenuAndNextLevel()
 	{
 		string retried = play(_race + "|wait 5|enter CheckPoint03|press Retry");
 		Assert.StartsWith("[Race world 1 level 1] timeScale 1", retried);
@@ -180,7 +180,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J12_EveryLoadAsksForAnInterstitialAndSetsTheMusic()
+	public void EveryLoadAsksForAnInterstitialAndSetsTheMusic()
 	{
 		string written = output(_race);
 		Assert.Equal(5, Regex.Matches(written, "precarga int\nAdManager: an interstitial was asked for").Count);
@@ -189,7 +189,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J13_InterstitialObjectAsksWhenEnabledAndAtStartWhenSet()
+	public void InterstitialObjectAsksWhenEnabledAndAtStartWhenSet()
 	{
 		play("wait 2.1");
 		Assert.Equal(2, Regex.Matches(output("press Play"), "AdManager: an interstitial was asked for").Count);
@@ -198,14 +198,14 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void J14_SkinTakesTheSelectedWorldsTextureAndPosition()
+	public void SkinTakesTheSelectedWorldsTextureAndPosition()
 	{
 		Host.start(allLevels: true);
 		Assert.Contains("Background, texture world3 at (0, 30, 0)", play(_menu + "|press QuickGame|press World__03|press Level__01"));
 	}
 
 	[Fact]
-	public void J15_KeptObjectAndItsChildSurviveSceneLoads()
+	public void KeptObjectAndItsChildSurviveSceneLoads()
 	{
 		Assert.Contains("\nKept\n  KeptChild\n", play(_race));
 	}
