@@ -192,7 +192,7 @@ private static GameManager _instance;
 		{
 			_levelSelected = 1;
 			_worldSelected++;
-			if(_worldSelected>_worldUnlocked){ return 1;}
+			if(_worldSelected>_worldUnlocked){ return (int)Scenes.eMainMenu;}
 			
 		}
 	
